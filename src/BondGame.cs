@@ -74,7 +74,7 @@ public class BondGame : MonoBehaviour
 		}
 		else
 		{
-
+			BondAudioPlayer.Instance.PlaySound(failedSound);
 		}
 	}
 

@@ -14,7 +14,7 @@ public class BondSwitcher : MonoBehaviour
 	void Start () 
 	{
 		gs = BondGame.Instance;
-		maxIndex = gs.gunPartList01.Length-1;
+		maxIndex = (part == 1 ? gs.gunPartList01 : part == 2 ? gs.gunPartList02 : gs.gunPartList03).Length-1;
 
 
 		gs.gunPartList01[0].SetActive(true);

@@ -19,7 +19,7 @@ public class LockItem : MonoBehaviour {
     private void OnEnable()
     {
         // If the controller is not up yet, init waits for its load event, raised from the
-        // controller's Start.
+        // controller's Start, or from its Awake when it switches itself off.
         if (RewardedVideoController.Instance == null)
         {
             Debug.LogWarning("RewardedVideoController not found!");

@@ -41,6 +41,8 @@ public class RewardedVideoController : MonoBehaviour {
     void Awake () {
         // Set in Awake so items enabled in the same scene load can find it in OnEnable.
         Instance = this;
+        if (clearPrefsOnStart)
+            PlayerPrefs.DeleteAll();
         rewardAmountLabel.text = "+" + videoRewardAmount;
         CheckForVideoAds();
         InitAudioSource();	
@@ -65,8 +67,10 @@ public class RewardedVideoController : MonoBehaviour {
         {
             if (AdMob.Instance.useRewardBasedVideo == false)
             {
-                // An inactive controller never runs Start, so items waiting on the load event stay
-                // uninitialised.
+                // An inactive controller never runs Start, so items waiting on the load event are
+                // initialised here.
+                if (OnRewardedVideoControllerLoad != null)
+                    OnRewardedVideoControllerLoad();
                 this.gameObject.SetActive(false);
             }
         }
