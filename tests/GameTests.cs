@@ -66,6 +66,8 @@ public class GameTests
 		Click("Next1");
 		Assert.Equal(Color.white, game.start.GetComponent<UI2DSprite>().color);
 		Assert.True(game.start.GetComponent<BoxCollider>().enabled);
+		Click("Back1");
+		Assert.False(game.start.GetComponent<BoxCollider>().enabled);
 	}
 
 	[Fact]
@@ -231,6 +233,9 @@ public class GameTests
 		audio.StopLoopSound();
 		scene.Wait(1);
 		Assert.False(audio.loopSoundSource.isPlaying);
+		audio.PlayLoopSound(game.resultSound, 1);
+		scene.Wait(1.5f);
+		Assert.Equal(new[] { "result" }, Playing(audio.loopSoundSource));
 	}
 
 	[Fact]
