@@ -15,8 +15,8 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int sleepTimeout;
-		public static int width = 1000;
-		public static int height = 500;
+		public static int width;
+		public static int height;
 	}
 
 	public static class Debug

@@ -17,7 +17,7 @@ namespace UnityEngine
 		public bool mute;
 		public float pitch = 1;
 		public float volume = 1;
-		public float spatialBlend = 1;
+		public float spatialBlend;
 
 		float clipLeft;
 		readonly Dictionary<AudioClip, float> oneShots = new Dictionary<AudioClip, float>();
