@@ -113,7 +113,7 @@ public class BondAudioPlayer : MonoBehaviour
 							loopSoundSource.Play();
 						}
 					}
-					else
+					else if (!loopObjectsList.ContainsKey(postfix))
 					{
 						CreateLoopObject(clip, postfix);
 					}

@@ -95,6 +95,9 @@ public class RewardedVideoController : MonoBehaviour {
 
     public void SetLockItem(LockItem item)
     {
+        // Only the current item stays subscribed, so a video unlocks just the item it was shown for.
+        if (currentLockItem != null)
+            AdMob.OnRewardedVideoShown -= currentLockItem.Unlock;
         currentLockItem = item;
 
         // subscribe item on video play
@@ -103,6 +106,8 @@ public class RewardedVideoController : MonoBehaviour {
 
     public void SetTimeBasedItem(TimeBasedItem item)
     {
+        if (currentTimeBasedItem != null)
+            AdMob.OnRewardedVideoShown -= currentTimeBasedItem.OnVideoShown;
         currentTimeBasedItem = item;
         AdMob.OnRewardedVideoShown += currentTimeBasedItem.OnVideoShown;
     }

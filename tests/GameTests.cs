@@ -138,6 +138,9 @@ public class GameTests
 		Assert.Contains("Ad video rewarded-video is shown", Log);
 		Assert.True(Part(game.gunPartList01, 1).available);
 		Assert.Equal(1, PlayerPrefs.GetInt("lockitem_2"));
+		Click("Next2", "Grip2Lock", "No", "Next3", "Next3", "Stock3Lock", "Yes");
+		Assert.False(Part(game.gunPartList02, 1).available);
+		Assert.True(Part(game.gunPartList03, 2).available);
 	}
 
 	[Fact]
@@ -148,7 +151,7 @@ public class GameTests
 		Assert.False(controller.rewardDialogUI.activeSelf);
 		Click("Gift", "RewardYes");
 		Assert.False(controller.rewardDialogUI.activeSelf);
-		Assert.Contains("[Error] Uncomments strings under this Log!", Log);
+		Assert.Single(Log.Split('\n'), line => line.Contains("[Error] Uncomments strings under this Log!"));
 		Assert.False(scene.freeReward.giftButton.activeSelf);
 		scene.Wait(scene.freeReward.waitTime + 1);
 		Assert.True(scene.freeReward.giftButton.activeSelf);
