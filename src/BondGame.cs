@@ -33,7 +33,7 @@ public class BondGame : MonoBehaviour
 	{
 		Instance = this;
 		
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		
 	}

@@ -47,7 +47,7 @@ public class GameTests
 	{
 		Screen.sleepTimeout = 0;
 		Launch();
-		Assert.Equal(-1, Screen.sleepTimeout);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		Assert.True(game.selectContainer.activeSelf);
 		Assert.False(game.resultContainer.activeSelf);
 		Assert.True(game.gunPartList01[0].activeSelf && game.gunPartList02[0].activeSelf && game.gunPartList03[0].activeSelf);

@@ -19,6 +19,11 @@ namespace UnityEngine
 		public static int height;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine("[Log] " + message); }
