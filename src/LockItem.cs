@@ -55,7 +55,7 @@ public class LockItem : MonoBehaviour {
 
         // State persists under "lockitem_" plus itemIndex; only 1 counts as unlocked, so items
         // sharing an index share state.
-        available = (PlayerPrefs.GetInt("lockitem_" + itemIndex, 0) == 1) ? true : false;
+        available = PlayerPrefs.GetInt("lockitem_" + itemIndex, 0) == 1;
         if (lockOnStart)
         {
             if (!available)
